@@ -296,7 +296,7 @@ namespace LogFinder
             var now = DateTime.Now;
             var yesterday = now.AddDays(-1);
 
-            cmbStartDay.Text = now.Day.ToString();
+            cmbStartDay.Text = yesterday.Day.ToString();
             cmbStartMonth.Text = yesterday.ToString("MMM", System.Globalization.CultureInfo.InvariantCulture);
             cmbStartYear.Text = yesterday.Year.ToString();
             cmbStartHour.Text = "00";
