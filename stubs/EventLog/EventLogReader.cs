@@ -58,7 +58,8 @@ namespace System.Diagnostics.Eventing.Reader
             DateTime to = ParseTime(Regex.Match(eventQuery.Query, @"@SystemTime <= '([^']+)'").Groups[1].Value);
 
             var settings = new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment };
-            using (var reader = XmlReader.Create(file, settings))
+            using (var stream = System.IO.File.OpenRead(file))
+            using (var reader = XmlReader.Create(stream, settings))
             {
                 reader.MoveToContent();
                 while (!reader.EOF)

@@ -33,6 +33,8 @@ namespace LogFinder.Tests
             Form = new Form1();
             Form.Show();
             Application.DoEvents();
+            // The path box starts with the designer's sample folder, which would filter every row out.
+            Get<TextBox>("txtLogPath").Text = "";
             dialogTimer.Tick += (s, e) => AnswerDialogs();
             dialogTimer.Start();
         }
