@@ -47,20 +47,32 @@ namespace LogFinder.Tests
             Application.DoEvents();
         }
 
+        private bool answering;
+
         private void AnswerDialogs()
         {
-            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+            if (answering)
+                return;
+            answering = true;
+            try
             {
-                var text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (text != null)
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
-                    Messages.Add((string)text.GetValue(dialog));
-                    dialog.Close();
-                    continue;
+                    var text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (text != null)
+                    {
+                        Messages.Add((string)text.GetValue(dialog));
+                        dialog.Close();
+                        continue;
+                    }
+                    var answer = Answer ?? (d => d.Close());
+                    Answer = null;
+                    answer(dialog);
                 }
-                var answer = Answer ?? (d => d.Close());
-                Answer = null;
-                answer(dialog);
+            }
+            finally
+            {
+                answering = false;
             }
         }
 
