@@ -51,6 +51,7 @@ namespace LogFinder
             this.txtAbout.ScrollBars = ScrollBars.Vertical;
             this.txtAbout.Size = new Size(760, 290);
             this.txtAbout.TabIndex = 1;
+            this.txtAbout.TabStop = false;
             // AboutForm
             this.ClientSize = new Size(800, 355);
             this.Controls.Add(this.txtAbout);
