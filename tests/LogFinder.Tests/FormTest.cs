@@ -45,6 +45,8 @@ namespace LogFinder.Tests
             Form.Close();
             Form.Dispose();
             Application.DoEvents();
+            Environment.CurrentDirectory = Path.GetTempPath();
+            Directory.Delete(Folder, true);
         }
 
         private bool answering;

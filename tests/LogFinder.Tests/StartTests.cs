@@ -22,7 +22,8 @@ namespace LogFinder.Tests
             string Time(string prefix) => string.Join(" ", new[] { "Day", "Month", "Year", "Hour", "Minute" }
                 .Select(part => Get<ComboBox>("cmb" + prefix + part).Text));
             Assert.Equal(yesterday.ToString("d MMM yyyy 00 00", CultureInfo.InvariantCulture), Time("Start"));
-            Assert.Equal(now.ToString("d MMM yyyy HH mm", CultureInfo.InvariantCulture), Time("End"));
+            Assert.Contains(Time("End"), new[] { now, now.AddMinutes(-1) } // the form was made a moment ago
+                .Select(t => t.ToString("d MMM yyyy HH mm", CultureInfo.InvariantCulture)));
             Assert.Equal("Deleted Files", Get<ComboBox>("cmbEventID").Text);
 
             Assert.False(Get<Button>("btnExportCSV").Enabled);
