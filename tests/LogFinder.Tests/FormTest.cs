@@ -47,6 +47,11 @@ namespace LogFinder.Tests
             Application.DoEvents();
             Environment.CurrentDirectory = Path.GetTempPath();
             Directory.Delete(Folder, true);
+            // Mono's file dialogs would start in this folder, now gone, or on a desktop folder that a test
+            // set, and stop on a message box that it does not exist: forget both.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClass")
+                .Invoke(null, new object[] { "FileDialog" });
         }
 
         private bool answering;
