@@ -908,7 +908,7 @@ CREATE TABLE Users (
                                 cmdInsertLog.Parameters.AddWithValue("@time", timeString);
                                 cmdInsertLog.Parameters.AddWithValue("@user", user);
                                 cmdInsertLog.Parameters.AddWithValue("@object", objectName);
-                                cmdInsertLog.Parameters.AddWithValue("@action", "DELETION");
+                                cmdInsertLog.Parameters.AddWithValue("@action", "MOVE/RENAME");
                                 cmdInsertLog.ExecuteNonQuery();
                             }
                         }

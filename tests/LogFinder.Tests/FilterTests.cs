@@ -81,6 +81,7 @@ namespace LogFinder.Tests
             Filter();
 
             Assert.Equal(new[] { @"C:\Data\moved.txt" }, ObjectNames());
+            Assert.Equal("MOVE/RENAME", GridRows()[0][3]);
         }
 
         [Fact]
