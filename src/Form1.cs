@@ -435,7 +435,6 @@ namespace LogFinder
                                     if (archiveFiles.Count == 0)
                                     {
                                         MessageBox.Show("Verilen tarih aralığında archive dosyası bulunamadı.");
-                                        return;
                                     }
 
                                     foreach (var archive in archiveFiles)
@@ -504,7 +503,6 @@ namespace LogFinder
                                     if (archiveFiles.Count == 0)
                                     {
                                         MessageBox.Show("Verilen tarih aralığında archive dosyası bulunamadı.");
-                                        return;
                                     }
 
                                     foreach (var archive in archiveFiles)

@@ -157,6 +157,7 @@ namespace LogFinder.Tests
 
             Get<CheckBox>("checkBox1").Checked = true;
             Filter();
+            Assert.Equal(new[] { @"C:\Data\report.docx", @"C:\Other\plan.xlsx" }, ObjectNames());
             Directory.Delete(Path.Combine(Folder, LogFolder), true);
             Filter();
 
