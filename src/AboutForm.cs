@@ -38,7 +38,7 @@ namespace LogFinder
                 "User Name, File Name: only files of that user, or whose path holds that name.",
                 "Starting Time, Ending Time: the time range that is searched.",
                 "Deleted Files / Moved or Renamed Files: what is searched for.",
-                "Include Security Archive Logs: also reads the archived Security logs (Archive-Security-*.evtx) dated in the time range.",
+                "Include Security Archive Logs: also reads the archived Security logs (Archive-Security-*.evtx) that hold the time range.",
                 "Optional Log File (.evtx): reads the chosen .evtx file (Browse Log File) instead of the Security log.",
                 "",
                 "START FILTERING runs the search and keeps the results in logs.db; Cancel stops it.",

@@ -427,10 +427,13 @@ namespace LogFinder
                                     var archiveFiles = Directory.GetFiles(archiveFolder, "Archive-Security-*.evtx")
                                         .Select(f => new { File = f, Date = ExtractDateFromArchiveFileName(f) })
                                         .Where(x => x.Date.HasValue &&
-                                                    x.Date.Value >= startTime &&
-                                                    x.Date.Value <= endTime)
+                                                    x.Date.Value >= startTime)
                                         .OrderBy(x => x.Date.Value)
                                         .ToList();
+                                    // An archive holds the events before its rollover date, so the first one rolled over after the end is read too.
+                                    int firstAfterEnd = archiveFiles.FindIndex(x => x.Date.Value > endTime);
+                                    if (firstAfterEnd >= 0)
+                                        archiveFiles.RemoveRange(firstAfterEnd + 1, archiveFiles.Count - firstAfterEnd - 1);
 
                                     if (archiveFiles.Count == 0)
                                     {
@@ -495,10 +498,13 @@ namespace LogFinder
                                     var archiveFiles = Directory.GetFiles(archiveFolder, "Archive-Security-*.evtx")
                                         .Select(f => new { File = f, Date = ExtractDateFromArchiveFileName(f) })
                                         .Where(x => x.Date.HasValue &&
-                                                    x.Date.Value >= startTime &&
-                                                    x.Date.Value <= endTime)
+                                                    x.Date.Value >= startTime)
                                         .OrderBy(x => x.Date.Value)
                                         .ToList();
+                                    // An archive holds the events before its rollover date, so the first one rolled over after the end is read too.
+                                    int firstAfterEnd = archiveFiles.FindIndex(x => x.Date.Value > endTime);
+                                    if (firstAfterEnd >= 0)
+                                        archiveFiles.RemoveRange(firstAfterEnd + 1, archiveFiles.Count - firstAfterEnd - 1);
 
                                     if (archiveFiles.Count == 0)
                                     {

@@ -67,10 +67,12 @@ namespace LogFinder.Tests
             string Archive(DateTime date) => "Archive-Security-" + date.ToString("yyyy-MM-dd-HH-mm-ss-fff") + ".evtx";
             WriteLog(Archive(HourAgo.AddMinutes(-30)), Access(HourAgo.AddMinutes(-40), "dave", @"C:\Data\archived.doc", deleted: true));
             WriteLog(Archive(DateTime.Now.AddDays(-3)), Access(HourAgo.AddMinutes(-50), "dave", @"C:\Data\old-archive.doc", deleted: true));
+            WriteLog(Archive(DateTime.Now.AddMinutes(5)), Access(HourAgo.AddMinutes(-20), "dave", @"C:\Data\rolled-after-end.doc", deleted: true));
+            WriteLog(Archive(DateTime.Now.AddDays(1)), Access(HourAgo.AddMinutes(-10), "dave", @"C:\Data\later-archive.doc", deleted: true));
             Get<CheckBox>("checkBox1").Checked = true;
             Filter();
 
-            Assert.Equal(new[] { @"C:\Data\archived.doc", @"C:\Data\report.docx", @"C:\Other\plan.xlsx" }, ObjectNames());
+            Assert.Equal(new[] { @"C:\Data\archived.doc", @"C:\Data\report.docx", @"C:\Data\rolled-after-end.doc", @"C:\Other\plan.xlsx" }, ObjectNames());
         }
 
         [Fact]
