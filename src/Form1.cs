@@ -33,7 +33,7 @@ namespace LogFinder
         private MetroLabel lblProgress;
         private MetroButton btnCancel;
         private MetroButton btnExportCSV;
-        private MetroButton btnOpenSQLite;
+        private MetroButton btnOpenExportedCSV;
         private MetroButton btnViewResults;
         private MetroCheckBox checkBox1;
         private MetroCheckBox checkBox2;
@@ -103,7 +103,7 @@ namespace LogFinder
             btnViewResults.Enabled = false;
             textBox1.Enabled = false;
             button1.Enabled = false;
-            btnOpenSQLite.Enabled = false;
+            btnOpenExportedCSV.Enabled = false;
             PopulateComboBoxes();
             SetDefaultValues();
             dataGridViewMain.ColumnHeaderMouseClick += dataGridViewMain_ColumnHeaderMouseClick;
@@ -1124,7 +1124,7 @@ CREATE TABLE Users (
                         MessageBox.Show("CSV has exported successfully.", "Success",
                                         MessageBoxButtons.OK, MessageBoxIcon.Information);
                         _lastExportedCsvPath = saveFileDialog.FileName;
-                        btnOpenSQLite.Enabled = true;
+                        btnOpenExportedCSV.Enabled = true;
                     }
                     catch (Exception ex)
                     {
@@ -1149,7 +1149,7 @@ CREATE TABLE Users (
             }
         }
 
-        private void btnOpenSQLite_Click(object sender, EventArgs e)
+        private void btnOpenExportedCSV_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(_lastExportedCsvPath) || !File.Exists(_lastExportedCsvPath))
             {
@@ -1186,7 +1186,7 @@ CREATE TABLE Users (
 
         private void openCSVFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            btnOpenSQLite_Click(sender, e);
+            btnOpenExportedCSV_Click(sender, e);
         }
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1268,7 +1268,7 @@ CREATE TABLE Users (
 
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void information1_Click(object sender, EventArgs e)
         {
 
         }
@@ -1321,7 +1321,7 @@ CREATE TABLE Users (
             this.lblProgress = new MetroLabel();
             this.btnCancel = new MetroButton();
             this.btnExportCSV = new MetroButton();
-            this.btnOpenSQLite = new MetroButton();
+            this.btnOpenExportedCSV = new MetroButton();
             this.btnViewResults = new MetroButton();
             this.checkBox1 = new MetroCheckBox();
             this.button1 = new MetroButton();
@@ -1697,20 +1697,20 @@ CREATE TABLE Users (
             this.btnExportCSV.UseCustomForeColor = true;
             this.btnExportCSV.UseSelectable = true;
             this.btnExportCSV.Click += new EventHandler(this.btnExportCSV_Click);
-            // btnOpenSQLite
-            this.btnOpenSQLite.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.btnOpenSQLite.BackColor = Color.FromArgb(255, 140, 0);
-            this.btnOpenSQLite.FontWeight = MetroButtonWeight.Regular;
-            this.btnOpenSQLite.ForeColor = Color.White;
-            this.btnOpenSQLite.Location = new Point(1091, 234);
-            this.btnOpenSQLite.Name = "btnOpenSQLite";
-            this.btnOpenSQLite.Size = new Size(130, 26);
-            this.btnOpenSQLite.TabIndex = 31;
-            this.btnOpenSQLite.Text = "📂 Open Exported CSV";
-            this.btnOpenSQLite.UseCustomBackColor = true;
-            this.btnOpenSQLite.UseCustomForeColor = true;
-            this.btnOpenSQLite.UseSelectable = true;
-            this.btnOpenSQLite.Click += new EventHandler(this.btnOpenSQLite_Click);
+            // btnOpenExportedCSV
+            this.btnOpenExportedCSV.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            this.btnOpenExportedCSV.BackColor = Color.FromArgb(255, 140, 0);
+            this.btnOpenExportedCSV.FontWeight = MetroButtonWeight.Regular;
+            this.btnOpenExportedCSV.ForeColor = Color.White;
+            this.btnOpenExportedCSV.Location = new Point(1091, 234);
+            this.btnOpenExportedCSV.Name = "btnOpenExportedCSV";
+            this.btnOpenExportedCSV.Size = new Size(130, 26);
+            this.btnOpenExportedCSV.TabIndex = 31;
+            this.btnOpenExportedCSV.Text = "📂 Open Exported CSV";
+            this.btnOpenExportedCSV.UseCustomBackColor = true;
+            this.btnOpenExportedCSV.UseCustomForeColor = true;
+            this.btnOpenExportedCSV.UseSelectable = true;
+            this.btnOpenExportedCSV.Click += new EventHandler(this.btnOpenExportedCSV_Click);
             // btnViewResults
             this.btnViewResults.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.btnViewResults.BackColor = Color.FromArgb(0, 174, 219);
@@ -1819,7 +1819,7 @@ CREATE TABLE Users (
             this.information1.UseSelectable = true;
             this.information1.WaterMarkColor = Color.FromArgb(109, 109, 109);
             this.information1.WaterMarkFont = new Font("Segoe UI", 12F, FontStyle.Italic, GraphicsUnit.Pixel);
-            this.information1.Click += new EventHandler(this.label1_Click);
+            this.information1.Click += new EventHandler(this.information1_Click);
             // pictureBox1
             this.pictureBox1.Image = Resources.PngFile;
             this.pictureBox1.Location = new Point(23, 19);
@@ -1847,7 +1847,7 @@ CREATE TABLE Users (
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(1244, 755);
             this.Controls.Add(this.metroButton1);
-            this.Controls.Add(this.btnOpenSQLite);
+            this.Controls.Add(this.btnOpenExportedCSV);
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.information1);
             this.Controls.Add(this.checkBox2);

@@ -30,7 +30,7 @@ namespace LogFinder.Tests
         [Fact]
         public void ExportWritesQuotedCsvAndEnablesOpen()
         {
-            Assert.False(Get<Button>("btnOpenSQLite").Enabled);
+            Assert.False(Get<Button>("btnOpenExportedCSV").Enabled);
             Export();
 
             var rows = GridRows();
@@ -41,7 +41,7 @@ namespace LogFinder.Tests
                 $"\"{rows[1][0]}\",\"bob\",\"C:\\Data\\plan.xlsx\",\"DELETION\""
             }, File.ReadAllLines(csv));
             Assert.Equal(new[] { "CSV has exported successfully." }, Messages);
-            Assert.True(Get<Button>("btnOpenSQLite").Enabled);
+            Assert.True(Get<Button>("btnOpenExportedCSV").Enabled);
         }
 
         [DllImport("libc")] private static extern int dup(int fd);
@@ -61,7 +61,7 @@ namespace LogFinder.Tests
             close(file);
             try
             {
-                Click("btnOpenSQLite");
+                Click("btnOpenExportedCSV");
                 WaitUntil(() => File.ReadAllText(shown).Contains("plan.xlsx"), 10);
             }
             finally
