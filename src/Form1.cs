@@ -23,7 +23,7 @@ namespace LogFinder
     public class Form1 : MetroForm
     {
         private ComboBox userFilterComboBox;
-        private int counter = 0;
+        private int optionalLogFileChangeCount = 0;
         private string _lastExportedCsvPath;
 
         private CancellationTokenSource _cancellationTokenSource;
@@ -35,8 +35,8 @@ namespace LogFinder
         private MetroButton btnExportCSV;
         private MetroButton btnOpenExportedCSV;
         private MetroButton btnViewResults;
-        private MetroCheckBox checkBox1;
-        private MetroCheckBox checkBox2;
+        private MetroCheckBox chkIncludeArchiveLogs;
+        private MetroCheckBox chkOptionalLogFile;
         private MetroButton button1;
         private MetroTextBox textBox1;
         private MetroTextBox information1;
@@ -387,8 +387,8 @@ namespace LogFinder
                 string pathFilter = this.txtLogPath.Text.Trim().ToLower();
                 string fileNameFilter = txtFileName.Text.Trim().ToLower();
 
-                bool openEvtFile = checkBox2.Checked;          
-                bool includeArchiveLogs = checkBox1.Checked;
+                bool openEvtFile = chkOptionalLogFile.Checked;          
+                bool includeArchiveLogs = chkIncludeArchiveLogs.Checked;
                 List<DataTable> tables = new List<DataTable>();
 
                 string eventIdDropdown = cmbEventID.Text;
@@ -1208,24 +1208,24 @@ CREATE TABLE Users (
 
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void chkIncludeArchiveLogs_CheckedChanged(object sender, EventArgs e)
         {
-            if (checkBox1.Checked)
+            if (chkIncludeArchiveLogs.Checked)
             {
-                checkBox2.Checked = false;
-                checkBox2.Enabled = false;
+                chkOptionalLogFile.Checked = false;
+                chkOptionalLogFile.Enabled = false;
             }
             else
             {
-                checkBox2.Enabled = true;
+                chkOptionalLogFile.Enabled = true;
             }
         }
 
-        private void checkBox2_CheckedChanged(object sender, EventArgs e)
+        private void chkOptionalLogFile_CheckedChanged(object sender, EventArgs e)
         {
-            counter++;
+            optionalLogFileChangeCount++;
 
-            if (counter % 2 == 0)
+            if (optionalLogFileChangeCount % 2 == 0)
             {
                 button1.Enabled = false;
                 textBox1.Enabled = false;
@@ -1236,14 +1236,14 @@ CREATE TABLE Users (
                 textBox1.Enabled = true;
             }
 
-            if (checkBox2.Checked)
+            if (chkOptionalLogFile.Checked)
             {
-                checkBox1.Checked = false;
-                checkBox1.Enabled = false;
+                chkIncludeArchiveLogs.Checked = false;
+                chkIncludeArchiveLogs.Enabled = false;
             }
             else
             {
-                checkBox1.Enabled = true;
+                chkIncludeArchiveLogs.Enabled = true;
                 this.Refresh();
             }
         }
@@ -1323,10 +1323,10 @@ CREATE TABLE Users (
             this.btnExportCSV = new MetroButton();
             this.btnOpenExportedCSV = new MetroButton();
             this.btnViewResults = new MetroButton();
-            this.checkBox1 = new MetroCheckBox();
+            this.chkIncludeArchiveLogs = new MetroCheckBox();
             this.button1 = new MetroButton();
             this.textBox1 = new MetroTextBox();
-            this.checkBox2 = new MetroCheckBox();
+            this.chkOptionalLogFile = new MetroCheckBox();
             this.information1 = new MetroTextBox();
             this.pictureBox1 = new PictureBox();
             this.metroButton1 = new MetroButton();
@@ -1725,15 +1725,15 @@ CREATE TABLE Users (
             this.btnViewResults.UseCustomForeColor = true;
             this.btnViewResults.UseSelectable = true;
             this.btnViewResults.Click += new EventHandler(this.btnViewResults_Click);
-            // checkBox1
-            this.checkBox1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.checkBox1.Location = new Point(466, 130);
-            this.checkBox1.Name = "checkBox1";
-            this.checkBox1.Size = new Size(483, 29);
-            this.checkBox1.TabIndex = 33;
-            this.checkBox1.Text = "Include Security Archive Logs";
-            this.checkBox1.UseSelectable = true;
-            this.checkBox1.CheckedChanged += new EventHandler(this.checkBox1_CheckedChanged);
+            // chkIncludeArchiveLogs
+            this.chkIncludeArchiveLogs.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.chkIncludeArchiveLogs.Location = new Point(466, 130);
+            this.chkIncludeArchiveLogs.Name = "chkIncludeArchiveLogs";
+            this.chkIncludeArchiveLogs.Size = new Size(483, 29);
+            this.chkIncludeArchiveLogs.TabIndex = 33;
+            this.chkIncludeArchiveLogs.Text = "Include Security Archive Logs";
+            this.chkIncludeArchiveLogs.UseSelectable = true;
+            this.chkIncludeArchiveLogs.CheckedChanged += new EventHandler(this.chkIncludeArchiveLogs_CheckedChanged);
             // button1
             this.button1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.button1.BackColor = Color.FromArgb(0, 174, 219);
@@ -1778,16 +1778,16 @@ CREATE TABLE Users (
             this.textBox1.WaterMarkColor = Color.FromArgb(109, 109, 109);
             this.textBox1.WaterMarkFont = new Font("Segoe UI", 12F, FontStyle.Italic, GraphicsUnit.Pixel);
             this.textBox1.TextChanged += new EventHandler(this.textBox1_TextChanged);
-            // checkBox2
-            this.checkBox2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.checkBox2.AutoSize = true;
-            this.checkBox2.Location = new Point(466, 171);
-            this.checkBox2.Name = "checkBox2";
-            this.checkBox2.Size = new Size(157, 17);
-            this.checkBox2.TabIndex = 36;
-            this.checkBox2.Text = "Optional Log File(.evtx)";
-            this.checkBox2.UseSelectable = true;
-            this.checkBox2.CheckedChanged += new EventHandler(this.checkBox2_CheckedChanged);
+            // chkOptionalLogFile
+            this.chkOptionalLogFile.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.chkOptionalLogFile.AutoSize = true;
+            this.chkOptionalLogFile.Location = new Point(466, 171);
+            this.chkOptionalLogFile.Name = "chkOptionalLogFile";
+            this.chkOptionalLogFile.Size = new Size(157, 17);
+            this.chkOptionalLogFile.TabIndex = 36;
+            this.chkOptionalLogFile.Text = "Optional Log File(.evtx)";
+            this.chkOptionalLogFile.UseSelectable = true;
+            this.chkOptionalLogFile.CheckedChanged += new EventHandler(this.chkOptionalLogFile_CheckedChanged);
             // information1
             this.information1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.information1.CustomButton.Image = null;
@@ -1850,10 +1850,10 @@ CREATE TABLE Users (
             this.Controls.Add(this.btnOpenExportedCSV);
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.information1);
-            this.Controls.Add(this.checkBox2);
+            this.Controls.Add(this.chkOptionalLogFile);
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.button1);
-            this.Controls.Add(this.checkBox1);
+            this.Controls.Add(this.chkIncludeArchiveLogs);
             this.Controls.Add(this.btnViewResults);
             this.Controls.Add(this.btnExportCSV);
             this.Controls.Add(this.btnCancel);

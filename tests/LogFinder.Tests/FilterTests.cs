@@ -53,7 +53,7 @@ namespace LogFinder.Tests
         {
             string evtx = Path.Combine(Folder, "exported.evtx");
             File.WriteAllText(evtx, Access(HourAgo, "carol", @"C:\Share\budget.xlsx", deleted: true));
-            Get<CheckBox>("checkBox2").Checked = true;
+            Get<CheckBox>("chkOptionalLogFile").Checked = true;
             Get<TextBox>("textBox1").Text = evtx;
             Filter();
 
@@ -69,7 +69,7 @@ namespace LogFinder.Tests
             WriteLog(Archive(DateTime.Now.AddDays(-3)), Access(HourAgo.AddMinutes(-50), "dave", @"C:\Data\old-archive.doc", deleted: true));
             WriteLog(Archive(DateTime.Now.AddMinutes(5)), Access(HourAgo.AddMinutes(-20), "dave", @"C:\Data\rolled-after-end.doc", deleted: true));
             WriteLog(Archive(DateTime.Now.AddDays(1)), Access(HourAgo.AddMinutes(-10), "dave", @"C:\Data\later-archive.doc", deleted: true));
-            Get<CheckBox>("checkBox1").Checked = true;
+            Get<CheckBox>("chkIncludeArchiveLogs").Checked = true;
             Filter();
 
             Assert.Equal(new[] { @"C:\Data\archived.doc", @"C:\Data\report.docx", @"C:\Data\rolled-after-end.doc", @"C:\Other\plan.xlsx" }, ObjectNames());
@@ -152,12 +152,12 @@ namespace LogFinder.Tests
             Get<ComboBox>("cmbEndYear").Text = DateTime.Now.Year.ToString();
             endDay.Text = day;
 
-            Get<CheckBox>("checkBox2").Checked = true;
+            Get<CheckBox>("chkOptionalLogFile").Checked = true;
             Get<TextBox>("textBox1").Text = Path.Combine(Folder, "missing.evtx");
             Filter();
-            Get<CheckBox>("checkBox2").Checked = false;
+            Get<CheckBox>("chkOptionalLogFile").Checked = false;
 
-            Get<CheckBox>("checkBox1").Checked = true;
+            Get<CheckBox>("chkIncludeArchiveLogs").Checked = true;
             Filter();
             Assert.Equal(new[] { @"C:\Data\report.docx", @"C:\Other\plan.xlsx" }, ObjectNames());
             Directory.Delete(Path.Combine(Folder, LogFolder), true);

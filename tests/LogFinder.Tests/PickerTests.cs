@@ -11,8 +11,8 @@ namespace LogFinder.Tests
         [Fact]
         public void LogFileAndArchiveCheckBoxesExcludeEachOther()
         {
-            var archives = Get<CheckBox>("checkBox1");
-            var logFile = Get<CheckBox>("checkBox2");
+            var archives = Get<CheckBox>("chkIncludeArchiveLogs");
+            var logFile = Get<CheckBox>("chkOptionalLogFile");
             archives.Checked = true;
             logFile.Checked = true;
             Assert.True(Get<TextBox>("textBox1").Enabled);
@@ -35,7 +35,7 @@ namespace LogFinder.Tests
         {
             string evtx = Path.Combine(Folder, "Archive-Security-2026.evtx");
             File.WriteAllText(evtx, "<Events/>");
-            Get<CheckBox>("checkBox2").Checked = true;
+            Get<CheckBox>("chkOptionalLogFile").Checked = true;
             string[] filters = null;
             Answer = dialog =>
             {
