@@ -37,8 +37,8 @@ namespace LogFinder
         private MetroButton btnViewResults;
         private MetroCheckBox chkIncludeArchiveLogs;
         private MetroCheckBox chkOptionalLogFile;
-        private MetroButton button1;
-        private MetroTextBox textBox1;
+        private MetroButton btnBrowseLogFile;
+        private MetroTextBox txtEvtxFilePath;
         private MetroTextBox information1;
         private MetroTextBox txtLogPath;
         private MetroButton btnChoose;
@@ -64,7 +64,7 @@ namespace LogFinder
         private MetroButton btnFilter;
         private MetroGrid dataGridViewMain;
         private PictureBox pictureBox1;
-        private MetroButton metroButton1;
+        private MetroButton btnInformation;
 
         public Form1()
         {
@@ -101,8 +101,8 @@ namespace LogFinder
             btnCancel.Enabled = false;
             btnExportCSV.Enabled = false;
             btnViewResults.Enabled = false;
-            textBox1.Enabled = false;
-            button1.Enabled = false;
+            txtEvtxFilePath.Enabled = false;
+            btnBrowseLogFile.Enabled = false;
             btnOpenExportedCSV.Enabled = false;
             PopulateComboBoxes();
             SetDefaultValues();
@@ -325,7 +325,7 @@ namespace LogFinder
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnBrowseLogFile_Click(object sender, EventArgs e)
         {
             CommonOpenFileDialog dialog = new CommonOpenFileDialog();
             dialog.IsFolderPicker = false;
@@ -335,7 +335,7 @@ namespace LogFinder
 
             if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
             {
-                textBox1.Text = dialog.FileName;
+                txtEvtxFilePath.Text = dialog.FileName;
             }
         }
 
@@ -400,7 +400,7 @@ namespace LogFinder
                         {
                             if (openEvtFile)
                             {
-                                string evtxFilePath = textBox1.Text.Trim();
+                                string evtxFilePath = txtEvtxFilePath.Text.Trim();
                                 if (!File.Exists(evtxFilePath))
                                 {
                                     MessageBox.Show("Specified EVTX file does not exist:\n" + evtxFilePath);
@@ -471,7 +471,7 @@ namespace LogFinder
                         {
                             if (openEvtFile)
                             {
-                                string evtxFilePath = textBox1.Text.Trim();
+                                string evtxFilePath = txtEvtxFilePath.Text.Trim();
                                 if (!File.Exists(evtxFilePath))
                                 {
                                     MessageBox.Show("Specified EVTX file does not exist:\n" + evtxFilePath);
@@ -1203,7 +1203,7 @@ CREATE TABLE Users (
             }
         }
 
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void txtEvtxFilePath_TextChanged(object sender, EventArgs e)
         {
 
         }
@@ -1227,13 +1227,13 @@ CREATE TABLE Users (
 
             if (optionalLogFileChangeCount % 2 == 0)
             {
-                button1.Enabled = false;
-                textBox1.Enabled = false;
+                btnBrowseLogFile.Enabled = false;
+                txtEvtxFilePath.Enabled = false;
             }
             else
             {
-                button1.Enabled = true;
-                textBox1.Enabled = true;
+                btnBrowseLogFile.Enabled = true;
+                txtEvtxFilePath.Enabled = true;
             }
 
             if (chkOptionalLogFile.Checked)
@@ -1273,7 +1273,7 @@ CREATE TABLE Users (
 
         }
 
-        private void metroButton1_Click(object sender, EventArgs e)
+        private void btnInformation_Click(object sender, EventArgs e)
         {
             AboutForm info = new AboutForm();
             info.ShowDialog();
@@ -1324,12 +1324,12 @@ CREATE TABLE Users (
             this.btnOpenExportedCSV = new MetroButton();
             this.btnViewResults = new MetroButton();
             this.chkIncludeArchiveLogs = new MetroCheckBox();
-            this.button1 = new MetroButton();
-            this.textBox1 = new MetroTextBox();
+            this.btnBrowseLogFile = new MetroButton();
+            this.txtEvtxFilePath = new MetroTextBox();
             this.chkOptionalLogFile = new MetroCheckBox();
             this.information1 = new MetroTextBox();
             this.pictureBox1 = new PictureBox();
-            this.metroButton1 = new MetroButton();
+            this.btnInformation = new MetroButton();
             ((ISupportInitialize)(this.dataGridViewMain)).BeginInit();
             ((ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
@@ -1734,50 +1734,50 @@ CREATE TABLE Users (
             this.chkIncludeArchiveLogs.Text = "Include Security Archive Logs";
             this.chkIncludeArchiveLogs.UseSelectable = true;
             this.chkIncludeArchiveLogs.CheckedChanged += new EventHandler(this.chkIncludeArchiveLogs_CheckedChanged);
-            // button1
-            this.button1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.button1.BackColor = Color.FromArgb(0, 174, 219);
-            this.button1.FontWeight = MetroButtonWeight.Regular;
-            this.button1.ForeColor = Color.White;
-            this.button1.Location = new Point(1091, 203);
-            this.button1.Name = "button1";
-            this.button1.Size = new Size(130, 25);
-            this.button1.TabIndex = 34;
-            this.button1.Text = "📁 Browse Log File";
-            this.button1.UseCustomBackColor = true;
-            this.button1.UseCustomForeColor = true;
-            this.button1.UseSelectable = true;
-            this.button1.Click += new EventHandler(this.button1_Click);
-            // textBox1
-            this.textBox1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.textBox1.CustomButton.Image = null;
-            this.textBox1.CustomButton.Location = new Point(590, 1);
-            this.textBox1.CustomButton.Name = "";
-            this.textBox1.CustomButton.Size = new Size(23, 23);
-            this.textBox1.CustomButton.Style = MetroColorStyle.Blue;
-            this.textBox1.CustomButton.TabIndex = 1;
-            this.textBox1.CustomButton.Theme = MetroThemeStyle.Light;
-            this.textBox1.CustomButton.UseSelectable = true;
-            this.textBox1.CustomButton.Visible = false;
-            this.textBox1.Lines = new string[] { "C:\\Users\\You\\Desktop\\Archive-Security-2025.evtx" };
-            this.textBox1.Location = new Point(466, 203);
-            this.textBox1.MaxLength = 32767;
-            this.textBox1.Name = "textBox1";
-            this.textBox1.PasswordChar = '\0';
-            this.textBox1.ScrollBars = ScrollBars.None;
-            this.textBox1.SelectedText = "";
-            this.textBox1.SelectionLength = 0;
-            this.textBox1.SelectionStart = 0;
-            this.textBox1.ShortcutsEnabled = true;
-            this.textBox1.Size = new Size(614, 25);
-            this.textBox1.Style = MetroColorStyle.Blue;
-            this.textBox1.TabIndex = 35;
-            this.textBox1.Text = "C:\\Users\\You\\Desktop\\Archive-Security-2025.evtx";
-            this.textBox1.Theme = MetroThemeStyle.Light;
-            this.textBox1.UseSelectable = true;
-            this.textBox1.WaterMarkColor = Color.FromArgb(109, 109, 109);
-            this.textBox1.WaterMarkFont = new Font("Segoe UI", 12F, FontStyle.Italic, GraphicsUnit.Pixel);
-            this.textBox1.TextChanged += new EventHandler(this.textBox1_TextChanged);
+            // btnBrowseLogFile
+            this.btnBrowseLogFile.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            this.btnBrowseLogFile.BackColor = Color.FromArgb(0, 174, 219);
+            this.btnBrowseLogFile.FontWeight = MetroButtonWeight.Regular;
+            this.btnBrowseLogFile.ForeColor = Color.White;
+            this.btnBrowseLogFile.Location = new Point(1091, 203);
+            this.btnBrowseLogFile.Name = "btnBrowseLogFile";
+            this.btnBrowseLogFile.Size = new Size(130, 25);
+            this.btnBrowseLogFile.TabIndex = 34;
+            this.btnBrowseLogFile.Text = "📁 Browse Log File";
+            this.btnBrowseLogFile.UseCustomBackColor = true;
+            this.btnBrowseLogFile.UseCustomForeColor = true;
+            this.btnBrowseLogFile.UseSelectable = true;
+            this.btnBrowseLogFile.Click += new EventHandler(this.btnBrowseLogFile_Click);
+            // txtEvtxFilePath
+            this.txtEvtxFilePath.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.txtEvtxFilePath.CustomButton.Image = null;
+            this.txtEvtxFilePath.CustomButton.Location = new Point(590, 1);
+            this.txtEvtxFilePath.CustomButton.Name = "";
+            this.txtEvtxFilePath.CustomButton.Size = new Size(23, 23);
+            this.txtEvtxFilePath.CustomButton.Style = MetroColorStyle.Blue;
+            this.txtEvtxFilePath.CustomButton.TabIndex = 1;
+            this.txtEvtxFilePath.CustomButton.Theme = MetroThemeStyle.Light;
+            this.txtEvtxFilePath.CustomButton.UseSelectable = true;
+            this.txtEvtxFilePath.CustomButton.Visible = false;
+            this.txtEvtxFilePath.Lines = new string[] { "C:\\Users\\You\\Desktop\\Archive-Security-2025.evtx" };
+            this.txtEvtxFilePath.Location = new Point(466, 203);
+            this.txtEvtxFilePath.MaxLength = 32767;
+            this.txtEvtxFilePath.Name = "txtEvtxFilePath";
+            this.txtEvtxFilePath.PasswordChar = '\0';
+            this.txtEvtxFilePath.ScrollBars = ScrollBars.None;
+            this.txtEvtxFilePath.SelectedText = "";
+            this.txtEvtxFilePath.SelectionLength = 0;
+            this.txtEvtxFilePath.SelectionStart = 0;
+            this.txtEvtxFilePath.ShortcutsEnabled = true;
+            this.txtEvtxFilePath.Size = new Size(614, 25);
+            this.txtEvtxFilePath.Style = MetroColorStyle.Blue;
+            this.txtEvtxFilePath.TabIndex = 35;
+            this.txtEvtxFilePath.Text = "C:\\Users\\You\\Desktop\\Archive-Security-2025.evtx";
+            this.txtEvtxFilePath.Theme = MetroThemeStyle.Light;
+            this.txtEvtxFilePath.UseSelectable = true;
+            this.txtEvtxFilePath.WaterMarkColor = Color.FromArgb(109, 109, 109);
+            this.txtEvtxFilePath.WaterMarkFont = new Font("Segoe UI", 12F, FontStyle.Italic, GraphicsUnit.Pixel);
+            this.txtEvtxFilePath.TextChanged += new EventHandler(this.txtEvtxFilePath_TextChanged);
             // chkOptionalLogFile
             this.chkOptionalLogFile.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.chkOptionalLogFile.AutoSize = true;
@@ -1828,31 +1828,31 @@ CREATE TABLE Users (
             this.pictureBox1.SizeMode = PictureBoxSizeMode.CenterImage;
             this.pictureBox1.TabIndex = 0;
             this.pictureBox1.TabStop = false;
-            // metroButton1
-            this.metroButton1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.metroButton1.BackColor = Color.Gray;
-            this.metroButton1.FontWeight = MetroButtonWeight.Regular;
-            this.metroButton1.ForeColor = Color.White;
-            this.metroButton1.Location = new Point(1091, 267);
-            this.metroButton1.Name = "metroButton1";
-            this.metroButton1.Size = new Size(130, 26);
-            this.metroButton1.TabIndex = 39;
-            this.metroButton1.Text = "💡 Information";
-            this.metroButton1.UseCustomBackColor = true;
-            this.metroButton1.UseCustomForeColor = true;
-            this.metroButton1.UseSelectable = true;
-            this.metroButton1.Click += new EventHandler(this.metroButton1_Click);
+            // btnInformation
+            this.btnInformation.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            this.btnInformation.BackColor = Color.Gray;
+            this.btnInformation.FontWeight = MetroButtonWeight.Regular;
+            this.btnInformation.ForeColor = Color.White;
+            this.btnInformation.Location = new Point(1091, 267);
+            this.btnInformation.Name = "btnInformation";
+            this.btnInformation.Size = new Size(130, 26);
+            this.btnInformation.TabIndex = 39;
+            this.btnInformation.Text = "💡 Information";
+            this.btnInformation.UseCustomBackColor = true;
+            this.btnInformation.UseCustomForeColor = true;
+            this.btnInformation.UseSelectable = true;
+            this.btnInformation.Click += new EventHandler(this.btnInformation_Click);
             // Form1
             this.AutoScaleDimensions = new SizeF(8F, 19F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(1244, 755);
-            this.Controls.Add(this.metroButton1);
+            this.Controls.Add(this.btnInformation);
             this.Controls.Add(this.btnOpenExportedCSV);
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.information1);
             this.Controls.Add(this.chkOptionalLogFile);
-            this.Controls.Add(this.textBox1);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.txtEvtxFilePath);
+            this.Controls.Add(this.btnBrowseLogFile);
             this.Controls.Add(this.chkIncludeArchiveLogs);
             this.Controls.Add(this.btnViewResults);
             this.Controls.Add(this.btnExportCSV);

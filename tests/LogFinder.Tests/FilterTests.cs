@@ -54,7 +54,7 @@ namespace LogFinder.Tests
             string evtx = Path.Combine(Folder, "exported.evtx");
             File.WriteAllText(evtx, Access(HourAgo, "carol", @"C:\Share\budget.xlsx", deleted: true));
             Get<CheckBox>("chkOptionalLogFile").Checked = true;
-            Get<TextBox>("textBox1").Text = evtx;
+            Get<TextBox>("txtEvtxFilePath").Text = evtx;
             Filter();
 
             Assert.Equal(new[] { @"C:\Share\budget.xlsx" }, ObjectNames());
@@ -153,7 +153,7 @@ namespace LogFinder.Tests
             endDay.Text = day;
 
             Get<CheckBox>("chkOptionalLogFile").Checked = true;
-            Get<TextBox>("textBox1").Text = Path.Combine(Folder, "missing.evtx");
+            Get<TextBox>("txtEvtxFilePath").Text = Path.Combine(Folder, "missing.evtx");
             Filter();
             Get<CheckBox>("chkOptionalLogFile").Checked = false;
 

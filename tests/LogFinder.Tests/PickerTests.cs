@@ -15,14 +15,14 @@ namespace LogFinder.Tests
             var logFile = Get<CheckBox>("chkOptionalLogFile");
             archives.Checked = true;
             logFile.Checked = true;
-            Assert.True(Get<TextBox>("textBox1").Enabled);
-            Assert.True(Get<Button>("button1").Enabled);
+            Assert.True(Get<TextBox>("txtEvtxFilePath").Enabled);
+            Assert.True(Get<Button>("btnBrowseLogFile").Enabled);
             Assert.False(archives.Checked);
             Assert.False(archives.Enabled);
 
             logFile.Checked = false;
-            Assert.False(Get<TextBox>("textBox1").Enabled);
-            Assert.False(Get<Button>("button1").Enabled);
+            Assert.False(Get<TextBox>("txtEvtxFilePath").Enabled);
+            Assert.False(Get<Button>("btnBrowseLogFile").Enabled);
             Assert.True(archives.Enabled);
 
             archives.Checked = true;
@@ -42,9 +42,9 @@ namespace LogFinder.Tests
                 filters = dialog.Controls.OfType<ComboBox>().Select(c => c.Text).ToArray();
                 ChooseFile(dialog, evtx);
             };
-            Click("button1");
+            Click("btnBrowseLogFile");
 
-            Assert.Equal(evtx, Get<TextBox>("textBox1").Text);
+            Assert.Equal(evtx, Get<TextBox>("txtEvtxFilePath").Text);
             Assert.Contains("Event Log Files (*.evtx)", filters);
         }
 

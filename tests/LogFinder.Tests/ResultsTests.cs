@@ -98,7 +98,7 @@ namespace LogFinder.Tests
                 text = string.Join("\n", Assert.IsType<AboutForm>(dialog).Controls.Cast<Control>().Select(c => c.Text));
                 dialog.Close();
             };
-            Click("metroButton1");
+            Click("btnInformation");
 
             Assert.Contains("LogSeeker", text);
             Assert.Contains("Include Security Archive Logs", text);

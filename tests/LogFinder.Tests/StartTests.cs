@@ -28,8 +28,8 @@ namespace LogFinder.Tests
 
             Assert.False(Get<Button>("btnExportCSV").Enabled);
             Assert.False(Get<Button>("btnViewResults").Enabled);
-            Assert.False(Get<TextBox>("textBox1").Enabled);
-            Assert.False(Get<Button>("button1").Enabled);
+            Assert.False(Get<TextBox>("txtEvtxFilePath").Enabled);
+            Assert.False(Get<Button>("btnBrowseLogFile").Enabled);
             Assert.Equal(37, Form.Controls.Count);
         }
     }
