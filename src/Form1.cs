@@ -706,9 +706,8 @@ CREATE TABLE Users (
                         try
                         {
                             var properties = rec2.Properties;
-                            string accessMaskValue =
+                            string accessMask =
                                 (properties.Count > 9 ? properties[9]?.Value?.ToString() : "") ?? "";
-                            string accessMask = accessMaskValue;
                             if (accessMask != "0x10000" && accessMask != "65536")
                                 continue;
 
@@ -735,9 +734,8 @@ CREATE TABLE Users (
                                 continue;
 
                             string timeString = rec2.TimeCreated?.ToString("yyyy-MM-dd HH:mm:ss") ?? "";
-                            string action = accessMask;
 
-                            string uniqueKey = $"{timeString}|{user}|{objectName}|{action}";
+                            string uniqueKey = $"{timeString}|{user}|{objectName}|{accessMask}";
                             if (!processed4663Set.Add(uniqueKey))
                                 continue;
 
@@ -870,8 +868,7 @@ CREATE TABLE Users (
                         try
                         {
                             var properties = rec2.Properties;
-                            var accessMaskValue = (properties.Count > 9 ? properties[9]?.Value?.ToString() : "") ?? "";
-                            string accessMask = accessMaskValue;
+                            string accessMask = (properties.Count > 9 ? properties[9]?.Value?.ToString() : "") ?? "";
                             if (accessMask != "0x10000" && accessMask != "65536")
                                 continue;
 
@@ -898,9 +895,8 @@ CREATE TABLE Users (
                                 continue;
 
                             string timeString = rec2.TimeCreated?.ToString("yyyy-MM-dd HH:mm:ss") ?? "";
-                            string actionString = accessMask;
 
-                            string uniqueKey = $"{timeString}|{user}|{objectName}|{actionString}";
+                            string uniqueKey = $"{timeString}|{user}|{objectName}|{accessMask}";
                             if (!processed4663Set.Add(uniqueKey))
                                 continue;
 
