@@ -151,7 +151,10 @@ namespace LogFinder
                     }
                 }
             }
+            // Showing "All" again must not reload the grid from disk over the rows and column sizes just set.
+            userFilterComboBox.SelectedIndexChanged -= UserFilterComboBox_SelectedIndexChanged;
             userFilterComboBox.SelectedIndex = 0;
+            userFilterComboBox.SelectedIndexChanged += UserFilterComboBox_SelectedIndexChanged;
         }
 
         private void Form1_MouseDown(object sender, MouseEventArgs e)

@@ -30,6 +30,8 @@ namespace LogFinder.Tests
             Assert.Equal(new[] { @"C:\Data\report.docx", @"C:\Other\plan.xlsx" }, ObjectNames());
             var row = GridRows().First(r => r[2] == @"C:\Data\report.docx");
             Assert.Equal(new[] { HourAgo.ToString("yyyy-MM-dd HH:mm:ss"), "alice", @"C:\Data\report.docx", "DELETION" }, row);
+            foreach (DataGridViewColumn column in Grid.Columns)
+                Assert.True(column.Width >= TextRenderer.MeasureText(row[column.Index], Grid.Font).Width, column.Name + " cuts its text");
             Assert.True(Get<Button>("btnViewResults").Enabled);
             Assert.True(Get<Button>("btnExportCSV").Enabled);
 
