@@ -679,6 +679,7 @@ CREATE TABLE Users (
                 {
                     EventRecord rec;
                     while ((rec = reader.ReadEvent()) != null)
+                    using (rec)
                     {
                         token.ThrowIfCancellationRequested();
                         if (rec.TimeCreated.HasValue)
@@ -704,6 +705,7 @@ CREATE TABLE Users (
                 {
                     EventRecord rec2;
                     while ((rec2 = reader2.ReadEvent()) != null)
+                    using (rec2)
                     {
                         token.ThrowIfCancellationRequested();
                         try
@@ -839,6 +841,7 @@ CREATE TABLE Users (
                 {
                     EventRecord rec;
                     while ((rec = reader.ReadEvent()) != null)
+                    using (rec)
                     {
                         token.ThrowIfCancellationRequested();
                         if (rec.TimeCreated.HasValue)
@@ -866,6 +869,7 @@ CREATE TABLE Users (
                 {
                     EventRecord rec2;
                     while ((rec2 = reader2.ReadEvent()) != null)
+                    using (rec2)
                     {
                         token.ThrowIfCancellationRequested();
                         try

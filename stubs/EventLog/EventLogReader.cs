@@ -38,10 +38,15 @@ namespace System.Diagnostics.Eventing.Reader
         public object Value { get; }
     }
 
-    public class EventRecord
+    public class EventRecord : IDisposable
     {
         public DateTime? TimeCreated { get; internal set; }
         public IList<EventProperty> Properties { get; internal set; }
+
+        // A record read from Event XML holds no handle to release.
+        public void Dispose()
+        {
+        }
     }
 
     public class EventLogReader : IDisposable
